@@ -78,7 +78,7 @@ namespace Othello.Tests
         [Fact]
         public void NoMoveSkipsTheSideAndNeitherEndsTheGame()
         {
-            // After white's eighth-ply move black has no move, so the turn comes back to white.
+            // After the eighth move, white's, black has no move, so the turn comes straight back to white.
             Game skipped = Played(2, 3, 2, 2, 2, 1, 1, 1, 4, 5, 2, 0, 0, 0, 0, 2);
             Assert.True(skipped.TurnWhite);
 

@@ -121,7 +121,8 @@ namespace Othello.Engine
             if(currentPlayer == playerColor)
             {
                 // The bracketed coordinates are shown 1-based.
-                child.Text += String.Format("MAX = {0} ({1}/{2}) [{3}, {4}]", alpha, moves.Count, moves.Count, bestMove.x + 1, bestMove.y + 1); return alpha;
+                child.Text += String.Format("MAX = {0} ({1}/{2}) [{3}, {4}]", alpha, moves.Count, moves.Count, bestMove.x + 1, bestMove.y + 1);
+                return alpha;
             }
             else
             {

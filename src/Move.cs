@@ -13,7 +13,7 @@ namespace Othello.Engine
         /// <summary>
         /// Board.MoveValue sets this, so it is the count of opponent pieces the move flips.
         /// </summary>
-        int value;      //Value of the move according to the static evaluation function
+        int value;
         double random;  //Random value to break ties
 
         static Random rand = new Random();
